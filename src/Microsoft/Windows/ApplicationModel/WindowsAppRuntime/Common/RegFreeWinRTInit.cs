@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using Windows.Storage;
 
 namespace Microsoft.Windows.ApplicationModel.WindowsAppRuntime.Common
@@ -28,5 +29,15 @@ namespace Microsoft.Windows.Foundation.UndockedRegFreeWinRTCS
             Environment.SetEnvironmentVariable("MICROSOFT_WINDOWSAPPRUNTIME_BASE_DIRECTORY", AppContext.BaseDirectory);
             NativeMethods.WindowsAppRuntime_EnsureIsLoaded();
         }
+    }
+
+    /// <summary>
+    /// The Windows App Runtime's own start-up export, in Microsoft.WindowsAppRuntime.dll.
+    /// </summary>
+    internal static class NativeMethods
+    {
+        // Returns an HRESULT.
+        [DllImport("Microsoft.WindowsAppRuntime.dll")]
+        internal static extern int WindowsAppRuntime_EnsureIsLoaded();
     }
 }
