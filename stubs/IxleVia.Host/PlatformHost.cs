@@ -1,7 +1,7 @@
 // Stand-in for the MAUI platform host (WinUI on Windows, Android), which can't run on this machine.
-// It does the platform's part and no more: it starts the app from MauiProgram.CreateMauiApp(), gives
-// the window and its pages stand-in handlers, shows alerts, opens addresses for the system launcher
-// and passes typed commands on as taps.
+// It does the platform's part and no more: it plays the WinUI platform, starts the app from
+// MauiProgram.CreateMauiApp(), gives the window and its pages stand-in handlers, shows alerts, opens
+// addresses for the system launcher and passes typed commands on as taps.
 using System;
 using System.IO;
 using System.Linq;
@@ -12,6 +12,7 @@ using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Internals;
+using Microsoft.Maui.Devices;
 using Microsoft.Maui.Handlers;
 using Microsoft.Maui.Hosting;
 using Microsoft.Maui.Platform;
@@ -35,6 +36,8 @@ namespace IxleVia.Host
         public PlatformHost(bool browser, TextWriter output)
         {
             this.output = output;
+            // The app is written for Windows first, so the host plays the WinUI platform.
+            SetInternal(typeof(DeviceInfo), "SetCurrent", new HostDeviceInfo());
             // With no browser nothing can open an address, so Launcher.OpenAsync throws.
             SetInternal(typeof(Launcher), "SetDefault", browser ? new HostLauncher(output) : null);
 
@@ -95,7 +98,7 @@ namespace IxleVia.Host
         {
             var image = (FileImageSource)Page.FindByName<Image>("CurrentImage").Source;
             output.WriteLine($"[{Shell.Title}] image: {image.File}; flyout {(Shell.FlyoutIsPresented ? "open" : "closed")}: "
-                + string.Join(", ", FlyoutItems().Select(i => i.Title)));
+                + string.Join(", ", FlyoutItems().Select(i => i.Title)) + $"; menu text {Shell.GetForegroundColor(Shell).ToHex()}");
         }
 
         BaseShellItem[] FlyoutItems() =>
@@ -152,6 +155,25 @@ namespace IxleVia.Host
             public Task<bool> OpenAsync(OpenFileRequest request) => Task.FromResult(false);
 
             public Task<bool> TryOpenAsync(Uri uri) => OpenAsync(uri);
+        }
+
+        class HostDeviceInfo : IDeviceInfo
+        {
+            public string Model => "IxleVia.Host";
+
+            public string Manufacturer => "IxleVia.Host";
+
+            public string Name => Environment.MachineName;
+
+            public string VersionString => Environment.OSVersion.VersionString;
+
+            public Version Version => Environment.OSVersion.Version;
+
+            public DevicePlatform Platform => DevicePlatform.WinUI;
+
+            public DeviceIdiom Idiom => DeviceIdiom.Desktop;
+
+            public DeviceType DeviceType => DeviceType.Physical;
         }
     }
 

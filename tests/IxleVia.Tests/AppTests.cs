@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using IxleVia.Host;
 using Microsoft.Maui.Controls;
+using Microsoft.Maui.Graphics;
 using Xunit;
 
 // Application.Current, Shell.Current and the launcher are process-wide.
@@ -92,6 +93,20 @@ namespace IxleVia.Tests
 
             host.Command("");
             Assert.False(host.Shell.FlyoutIsPresented);
+        }
+
+        [Fact]
+        public void WindowsHidesNavBarAndMenuTextIsBlackUnlessFlyoutIsOpen()
+        {
+            var host = Start();
+            Assert.False(Shell.GetNavBarIsVisible(host.Shell));
+            Assert.Equal(Colors.Black, Shell.GetForegroundColor(host.Shell));
+
+            host.Command("menu");
+            Assert.Equal(Colors.White, Shell.GetForegroundColor(host.Shell));
+
+            host.Command("Главная");
+            Assert.Equal(Colors.Black, Shell.GetForegroundColor(host.Shell));
         }
     }
 }
