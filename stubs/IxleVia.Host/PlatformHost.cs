@@ -27,9 +27,9 @@ namespace IxleVia.Host
         readonly TextWriter output;
         TaskCompletionSource<bool>? openAlert;
 
-        public Window Window { get; }
+        readonly Window window;
 
-        public Shell Shell => (Shell)Window.Page!;
+        public Shell Shell => (Shell)window.Page!;
 
         public MainPage Page => (MainPage)((IShellContentController)Shell.CurrentItem.CurrentItem.CurrentItem).GetOrCreateContent();
 
@@ -47,8 +47,8 @@ namespace IxleVia.Host
             handlers.AddHandler<Page, HostViewHandler>();
             var context = new MauiContext(new HostServices(app.Services, ShowAlert));
 
-            Window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(null);
-            Window.ToHandler(context);
+            window = (Window)app.Services.GetRequiredService<IApplication>().CreateWindow(null);
+            window.ToHandler(context);
             Shell.ToHandler(context);
             Page.ToHandler(context);
             Show();
@@ -82,10 +82,6 @@ namespace IxleVia.Host
             else if (FlyoutItems().FirstOrDefault(item => item.Title == line) is BaseShellItem item)
             {
                 ((IShellController)Shell).OnFlyoutItemSelected(item);
-            }
-            else
-            {
-                output.WriteLine("commands: prev, next, menu, " + string.Join(", ", FlyoutItems().Select(i => i.Title)) + ", quit");
             }
             if (openAlert == null)
             {
