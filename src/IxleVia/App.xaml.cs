@@ -1,9 +1,12 @@
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+
 namespace IxleVia
 {
     /// <summary>
     /// Provides application-specific behavior to supplement the .NET Multi-platform App UI (.NET MAUI).
     /// </summary>
-    public partial class App : global::Microsoft.Maui.Controls.Application
+    public partial class App : Application
     {
         public App()
         {
@@ -11,10 +14,10 @@ namespace IxleVia
             InitializeComponent();
         }
 
-        protected override global::Microsoft.Maui.Controls.Window CreateWindow(global::Microsoft.Maui.IActivationState? activationState)
+        protected override Window CreateWindow(IActivationState? activationState)
         {
             // Each new window gets its own AppShell; activation state is ignored.
-            return new global::Microsoft.Maui.Controls.Window(new AppShell());
+            return new Window(new AppShell());
         }
     }
 }
